@@ -67,14 +67,14 @@ namespace MultiLingual
             doc.Load(LanguageDefine);
             // Each lookup assumes the node exists. A missing node makes InnerText throw a
             // NullReferenceException, and fields assigned before it keep their new values.
-            CustomerCode = doc.SelectSingleNode("Default//CustomerCode").InnerText;
-            Suffix = doc.SelectSingleNode("Default//Suffix").InnerText;
-            Brand = doc.SelectSingleNode("Default//Brand").InnerText;
-            VersionNumber = doc.SelectSingleNode("Default//VersionNumber").InnerText;
+            CustomerCode = doc.SelectSingleNode("/Language/Default//CustomerCode").InnerText;
+            Suffix = doc.SelectSingleNode("/Language/Default//Suffix").InnerText;
+            Brand = doc.SelectSingleNode("/Language/Default//Brand").InnerText;
+            VersionNumber = doc.SelectSingleNode("/Language/Default//VersionNumber").InnerText;
             // Convert.ToBoolean accepts only "True" or "False", in any case, and throws on
             // anything else.
-            Updates = Convert.ToBoolean(doc.SelectSingleNode("Default//Updates").InnerText);
-            RFID = Convert.ToBoolean(doc.SelectSingleNode("Default//RFID").InnerText);
+            Updates = Convert.ToBoolean(doc.SelectSingleNode("/Language/Default//Updates").InnerText);
+            RFID = Convert.ToBoolean(doc.SelectSingleNode("/Language/Default//RFID").InnerText);
         }
     }
 }

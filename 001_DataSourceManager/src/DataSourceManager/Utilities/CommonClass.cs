@@ -61,22 +61,22 @@ namespace DataSourceManager.Utilities
                         {
                             switch (cell.CellType)
                             {
-                                case CellType.BLANK:
+                                case CellType.Blank:
                                     dr[i] = "[null]";
                                     break;
-                                case CellType.BOOLEAN:
+                                case CellType.Boolean:
                                     dr[i] = cell.BooleanCellValue;
                                     break;
-                                case CellType.NUMERIC:
+                                case CellType.Numeric:
                                     dr[i] = cell.ToString();
                                     break;
-                                case CellType.STRING:
+                                case CellType.String:
                                     dr[i] = cell.StringCellValue;
                                     break;
-                                case CellType.ERROR:
+                                case CellType.Error:
                                     dr[i] = cell.ErrorCellValue;
                                     break;
-                                case CellType.FORMULA:
+                                case CellType.Formula:
                                     // A formula's numeric result is tried first; a text result
                                     // throws and is read as a string.
                                     try
@@ -193,18 +193,18 @@ namespace DataSourceManager.Utilities
                 return null;
             switch (cell.CellType)
             {
-                case CellType.BLANK: //空数据类型 这里类型注意一下，不同版本NPOI大小写可能不一样,有的版本是Blank
+                case CellType.Blank: //空数据类型 这里类型注意一下，不同版本NPOI大小写可能不一样,有的版本是Blank
                     return null;
-                case CellType.BOOLEAN: //bool类型
+                case CellType.Boolean: //bool类型
                     return cell.BooleanCellValue;
-                case CellType.NUMERIC: //数字类型
+                case CellType.Numeric: //数字类型
                     return cell.NumericCellValue;
-                case CellType.STRING: //文本类型
+                case CellType.String: //文本类型
                     return cell.StringCellValue;
-                case CellType.ERROR: //错误类型
+                case CellType.Error: //错误类型
                     return cell.ErrorCellValue;
                 // Formulas return their text with a leading "=", not their computed value.
-                case CellType.FORMULA: //公式型
+                case CellType.Formula: //公式型
                 default:
                     return "=" + cell.CellFormula;
             }

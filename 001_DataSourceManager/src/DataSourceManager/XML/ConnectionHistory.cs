@@ -128,12 +128,10 @@ namespace DataSourceManager.XML
             for (int i = 0; i < ConnList.Count; i++)
             {
                 DataSourceConnItem dsconn = ConnList[i];
-                // An item with the same type and either the same server or the same Excel file
-                // replaces the older entry, so it moves to the front instead of duplicating. Empty
-                // Server fields match each other, so two Excel items with empty servers count as
-                // one.
+                // An item with the same type, server and Excel file replaces the older entry, so it
+                // moves to the front instead of duplicating.
                 if (dsconn.Type.Equals(_item.Type)
-                    && (dsconn.Server.Equals(_item.Server) || dsconn.Excel.Equals(_item.Excel)))
+                    && (dsconn.Server.Equals(_item.Server) && dsconn.Excel.Equals(_item.Excel)))
                 {
                     removeIndex = i;
                     break;
