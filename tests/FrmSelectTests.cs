@@ -43,7 +43,7 @@ namespace LabelBackend.Tests
         /// <summary>
         /// Parts holds Code and Name with the given number of rows; Stock holds one row.
         /// </summary>
-        public static void WriteBook(string file, int parts)
+        internal static void WriteBook(string file, int parts)
         {
             IWorkbook workbook = new XSSFWorkbook();
             ISheet sheet = workbook.CreateSheet("Parts");
