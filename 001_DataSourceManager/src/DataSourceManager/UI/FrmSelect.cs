@@ -336,10 +336,11 @@ namespace DataSourceManager.UI
             
             try
             {
-                // Connect runs on a worker thread, so the result is handed to the UI thread before
-                // any control is touched. Invoke throws if the form's handle is gone, for example
-                // after it closes mid-connect, and that exception is swallowed here.
-                this.Invoke(new ConnectResultDelegate(this.ConnectResult), _ret);
+                // Connect runs on a worker thread, so the result is queued to the UI thread before
+                // any control is touched, and so runs after Load. BeginInvoke throws if the form's
+                // handle is gone, for example after it closes mid-connect, and that exception is
+                // swallowed here.
+                this.BeginInvoke(new ConnectResultDelegate(this.ConnectResult), _ret);
             }
             catch
             {
