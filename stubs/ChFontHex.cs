@@ -12,12 +12,14 @@ namespace PrinterManager.Model
         /// <summary>
         /// Appends a ~DG download named OUTSTR01 of the text drawn in the font, at height pixels,
         /// bold and italic where they are not 0, turned by orient degrees; returns its length.
+        /// A width other than 0 is the character width: the text is scaled across by width / height.
         /// </summary>
         public static int GETFONTHEX(string text, string fontName, int orient, int height, int width, int bold, int italic, StringBuilder hexString)
         {
             if (string.IsNullOrEmpty(text))
                 return 0;
             FontStyle style = (bold != 0 ? FontStyle.Bold : FontStyle.Regular) | (italic != 0 ? FontStyle.Italic : FontStyle.Regular);
+            float scaleX = width == 0 ? 1f : (float)width / height;
             using (Font font = new Font(fontName, height, style, GraphicsUnit.Pixel))
             {
                 Size size;
@@ -26,11 +28,12 @@ namespace PrinterManager.Model
                 {
                     size = Size.Ceiling(g.MeasureString(text, font));
                 }
-                using (Bitmap bmp = new Bitmap(size.Width, size.Height))
+                using (Bitmap bmp = new Bitmap((int)Math.Ceiling(size.Width * scaleX), size.Height))
                 {
                     using (Graphics g = Graphics.FromImage(bmp))
                     {
                         g.Clear(Color.White);
+                        g.ScaleTransform(scaleX, 1);
                         g.DrawString(text, font, Brushes.Black, 0, 0);
                     }
                     switch (orient)

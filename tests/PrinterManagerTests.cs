@@ -25,8 +25,8 @@ namespace LabelBackend.Tests
             Assert.Equal("^FO300,600^GE900,300,3^FS", ZPLPrinterHelper.ZPL_DrawEllipse(96, 192, 3, 288, 96, 300));
             Assert.Equal("^FO203,406^GD609,203,3,B,L^FS", ZPLPrinterHelper.ZPL_DrawLine(96, 192, 288, 96, 3, "L", 203));
             Assert.Equal("^FO300,600^A0N,300,300^FDABC^FS", ZPLPrinterHelper.ZPL_DrawENText("ABC", "0", 96, 192, "N", 96, 288, 300));
-            Assert.Equal("^FO10,20^BY2,3^BCN,50,N,N^FD123^FS", ZPLPrinterHelper.ZPL_DrawBarcode(10, 20, 2, 3, 50, "123", 203));
-            Assert.Equal("^FO10,20^BQN,1,5^FDhi^FS", ZPLPrinterHelper.ZPL_DrawQrcode(10, 20, 2, 5, 50, "hi", 300));
+            Assert.Equal("^FO203,406^BY4,3^BCN,203,N,N^FD123456^FS", ZPLPrinterHelper.ZPL_DrawBarcode(96, 192, 2, 3, 96, "123456", 203));
+            Assert.Equal("^FO300,600^BQN,1,5^FDhi^FS", ZPLPrinterHelper.ZPL_DrawQrcode(96, 192, 2, 5, 50, "hi", 300));
         }
 
         [Fact]
@@ -50,14 +50,16 @@ namespace LabelBackend.Tests
         {
             Assert.Equal("~DGLOGO.GRF,6,2,FFFF00000000^FO203,406^XGLOGO.GRF,1,1^FS", ZPLPrinterHelper.ZPL_DrawImage(96, 192, 1, 1, "LOGO", 2, 3, "FFFF00000000", 203));
 
-            using (Bitmap bmp = new Bitmap(10, 2))
-            {
-                using (Graphics g = Graphics.FromImage(bmp))
-                    g.Clear(Color.White);
-                for (int x = 0; x < 8; x++)
-                    bmp.SetPixel(x, 0, Color.Red);
-                Assert.Equal("~DG:PIC.GRF,00004,002,\nFF000000^FO0,0^XGPIC.GRF,3,3^FS", ZPLPrinterHelper.ZPL_DrawImage(0, 0, 1, 1, bmp, "PIC", 10, 2, 203));
-            }
+            // A transparent background prints as white does.
+            foreach (Color background in new[] { Color.White, Color.Transparent })
+                using (Bitmap bmp = new Bitmap(10, 2))
+                {
+                    using (Graphics g = Graphics.FromImage(bmp))
+                        g.Clear(background);
+                    for (int x = 0; x < 8; x++)
+                        bmp.SetPixel(x, 0, Color.Red);
+                    Assert.Equal("~DG:PIC.GRF,00004,002,\nFF000000^FO0,0^XGPIC.GRF,3,3^FS", ZPLPrinterHelper.ZPL_DrawImage(0, 0, 1, 1, bmp, "PIC", 10, 2, 203));
+                }
 
             using (Bitmap mono = new Bitmap(10, 2, PixelFormat.Format1bppIndexed))
             {
@@ -95,6 +97,9 @@ namespace LabelBackend.Tests
             Assert.True(m.Success, zpl);
             Assert.Equal(int.Parse(m.Groups[2].Value) * 2, m.Groups[4].Value.Length);
             Assert.Matches("[1-9A-F]", m.Groups[4].Value);
+            // 24 pixels are 51 dots high, so a Width of 102 draws the text twice as wide.
+            Match wide = Regex.Match(ZPLPrinterHelper.ZPL_DrawCHText("标签", "DejaVu Sans", 96, 192, 0, 24, 102, 1, 0, 203), @"^~DGOUTSTR\d{6}\.GRF,\d+,(\d+),");
+            Assert.InRange(int.Parse(wide.Groups[1].Value), 2 * int.Parse(m.Groups[3].Value) - 1, 2 * int.Parse(m.Groups[3].Value) + 1);
             Assert.Equal("", ZPLPrinterHelper.ZPL_DrawCHText("", "DejaVu Sans", 0, 0, 0, 24, 0, 0, 0, 203));
         }
 

@@ -274,8 +274,6 @@ namespace PrinterManager.ZPL
         /// <returns>条码的ZPL命令</returns>
         public static string ZPL_DrawBarcode(int px, int py, int width, int ratio, int barheight, string barcode, int dpi)
         {
-            // The converted values here are unused; the barcode command takes the raw pixel
-            // arguments.
             int x1 = Tools.MeasuringHelper.xPixel2pDot(px, dpi);
             int y1 = Tools.MeasuringHelper.yPixel2pDot(py, dpi);
 
@@ -283,7 +281,7 @@ namespace PrinterManager.ZPL
             int h = Tools.MeasuringHelper.yPixel2pDot(barheight, dpi);
 
             string _sTemp = @"^FO{0},{1}^BY{2},{3}^BCN,{4},N,N^FD{5}^FS";
-            return string.Format(_sTemp, px, py, width, ratio, barheight, barcode);
+            return string.Format(_sTemp, x1, y1, w, ratio, h, barcode);
         }
         /// <summary>
         /// 矩阵码
@@ -307,7 +305,7 @@ namespace PrinterManager.ZPL
             // Model is fixed at the first field value "1" and ratio is used as magnification;
             // width and barheight do not affect the QR command.
             string _sTemp = @"^FO{0},{1}^BQN,{2},{3}^FD{4}^FS";
-            return string.Format(_sTemp, px, py,"1", ratio, barcode);
+            return string.Format(_sTemp, x1, y1,"1", ratio, barcode);
         }
         public static string CreateGRF(Bitmap bmp, string imagename)
         {

@@ -17,7 +17,8 @@ namespace PrinterManager.ZPL
                 for (int x = 0; x < original.Width; x++)
                 {
                     Color c = original.GetPixel(x, y);
-                    int g = (int)(c.R * 0.3 + c.G * 0.59 + c.B * 0.11);
+                    // Grey as if the pixel lay on white, so transparent pixels come out white.
+                    int g = (int)((c.R * 0.3 + c.G * 0.59 + c.B * 0.11) * c.A / 255 + 255 - c.A);
                     gray.SetPixel(x, y, Color.FromArgb(g, g, g));
                 }
             }
