@@ -121,6 +121,21 @@ namespace LabelBackend.Tests
             string book = Path.Combine(dir, "parts.xlsx");
             FrmSelectTests.WriteBook(book, 2);
             Assert.Equal(new object[] { "Part 1", "Part 2" }, Preview.GetPrintData(new[] { "1", "Name", "", book, "", "Parts" }));
+
+            // A header that starts in column B gives the columns from B on; a cell left of it is skipped.
+            string offset = Path.Combine(dir, "offset.xls");
+            IWorkbook workbook = new HSSFWorkbook();
+            ISheet sheet = workbook.CreateSheet("Offset");
+            string[][] cells = { new[] { "Code", "Name" }, new[] { "K-1", "Key" }, new[] { "K-2", "Lock" } };
+            for (int i = 0; i < cells.Length; i++)
+                for (int j = 0; j < 2; j++)
+                    (sheet.GetRow(i) ?? sheet.CreateRow(i)).CreateCell(j + 1).SetCellValue(cells[i][j]);
+            sheet.GetRow(1).CreateCell(0).SetCellValue("note");
+            using (FileStream fs = File.Create(offset))
+                workbook.Write(fs);
+            DataTable table = Preview.GetSheetDataFrom(offset, "Offset");
+            Assert.Equal(new[] { "Code", "Name" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+            Assert.Equal(new object[] { "K-1", "Key", "K-2", "Lock" }, table.Rows.Cast<DataRow>().SelectMany(r => r.ItemArray));
         }
 
         [Fact]

@@ -198,12 +198,12 @@ namespace NorviTra.Hepler
                 DataRow dataRow = table.NewRow();
                 for (int j = row.FirstCellNum; j < cellCount; j++)
                 {
-                    if (j < 0) continue;
+                    if (j < headerRow.FirstCellNum) continue;
 
                     if (row.GetCell(j) == null) continue;
                     // dataRow is indexed from 0 while the header loop began at FirstCellNum, so
-                    // this mapping matches only when the header starts in column 0.
-                    dataRow[j] = row.GetCell(j).ToString();
+                    // each cell is shifted by the header's first column.
+                    dataRow[j - headerRow.FirstCellNum] = row.GetCell(j).ToString();
                 }
                 table.Rows.Add(dataRow);
             }
