@@ -122,7 +122,7 @@ namespace LabelBackend.Tests
             }
             LabelPage first = new LabelPage(0);
             Assert.Equal(120, first.Sum);
-            Assert.Equal(new Size(94, 193), first.AreaSize);
+            Assert.Equal(new Size(943, 1936), first.AreaSize);
 
             LabelPage single = new LabelPage("in");
             Assert.Equal(1, single.Rows * single.Columns);

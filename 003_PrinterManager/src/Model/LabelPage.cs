@@ -242,12 +242,12 @@ namespace PrinterManager.Model
 
             // Sum is the label count per sheet, for example 10 rows by 12 columns gives 120.
             this.Sum = this.Rows * this.Columns;
-            // Px is dots per millimetre at 300 dpi, because 300 dots per 25.4 mm equals 300/254,
-            // about 1.181.
-            this.Px = (decimal)300 / 254;
+            // Px is dots per millimetre at 300 dpi, because 300 dots per 25.4 mm equals 300/25.4,
+            // about 11.811.
+            this.Px = (decimal)300 / 25.4m;
             // The area spans both margins plus every label and the gaps between them, with one gap
             // taken off because the last label has none. For the first preset the width is
-            // 9.75+9.69+(4.43+0.66)*12-0.66 = 79.86 mm, or 94 dots once cast to int.
+            // 9.75+9.69+(4.43+0.66)*12-0.66 = 79.86 mm, or 943 dots once cast to int.
             this.AreaSize = new Size((int)((LeftMargin + RightMargin + (Width + ColumnSpacing) * Columns - ColumnSpacing) * Px), (int)((UpperMargin + LowerMargin + (Height + RowSpacing) * Rows - RowSpacing) * Px));
         }
         //对于Java自定义大小打印设置
@@ -420,7 +420,7 @@ namespace PrinterManager.Model
                 this.Sum = Convert.ToInt16(XmlDocumentHelper.ReadXmlElement(labelPage, entrySum));
                 // Px is not saved, so loading always sets the 300 dpi rate whatever resolution the
                 // saved layout used.
-                this.Px = 300m / 254m;
+                this.Px = 300m / 25.4m;
                 this.AreaSize = XmlDocumentHelper.ReadSize4Xml(labelPage, entryAreaSize);
             }
         }
