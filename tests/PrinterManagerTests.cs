@@ -48,7 +48,7 @@ namespace LabelBackend.Tests
         [Fact]
         public void ImagesFromHexDataFromABitmapAndAsGrf()
         {
-            Assert.Equal("~DGLOGO.GRF,6,2,FFFF00000000^FO203,406^XGLOGO.GRF,1,1^FS", ZPLPrinterHelper.ZPL_DrawImage(96, 192, 1, 1, "LOGO", 2, 3, "FFFF00000000", 203));
+            Assert.Equal("~DGLOGO.GRF,6,2,FFFF00000000^FO203,406^XGLOGO.GRF,2,3^FS", ZPLPrinterHelper.ZPL_DrawImage(96, 192, 2, 3, "LOGO", 2, 3, "FFFF00000000", 203));
 
             // A transparent background prints as white does.
             foreach (Color background in new[] { Color.White, Color.Transparent })

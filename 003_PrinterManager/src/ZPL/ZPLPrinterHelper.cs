@@ -160,7 +160,6 @@ namespace PrinterManager.ZPL
         /// <returns></returns>
         public static string ZPL_DrawImage(int px, int py, int factorx, int factory, string imagename, int imagewidth, int imageheight, string strData,  int dpi)
         {
-            // factorx and factory are not used; the recall magnification is always 1,1.
             int x1 = Tools.MeasuringHelper.xPixel2pDot(px, dpi);
             int y1 = Tools.MeasuringHelper.yPixel2pDot(py, dpi);
            
@@ -168,7 +167,7 @@ namespace PrinterManager.ZPL
                 // The graphic is downloaded first and then recalled in the same string, so the
                 // stored name and the ^XG name must match.
                 temp.Append(ZPLCommandHelper._SetDownloadGraphic(imagename, imagewidth, imageheight, strData));
-                temp.Append(string.Format("^FO{0},{1}^XG{2}.GRF,{3},{4}^FS", x1, y1, imagename, 1, 1));
+                temp.Append(string.Format("^FO{0},{1}^XG{2}.GRF,{3},{4}^FS", x1, y1, imagename, factorx, factory));
                 return temp.ToString();
             }
         public static string ZPL_DrawImage(int px, int py, int factorx, int factory, Bitmap img,string imgname,int imagewidth, int imageheight, int dpi)
