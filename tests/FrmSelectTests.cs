@@ -183,6 +183,30 @@ namespace LabelBackend.Tests
             Assert.Null(Find<DataGridView>(form, "DgvTableContain").DataSource);
             Assert.Empty(ConnectionHistory.GetInstance().ConnList);
             Assert.Equal(PublicLanguage._CTCDS, Find<Label>(form, "lblStatus").Text);
+
+            // A connection thread that starts reading only after the cancel ends quietly.
+            typeof(FrmSelect).GetMethod("Connect", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+            Application.DoEvents();
+            Assert.Equal(PublicLanguage._CTCDS, Find<Label>(form, "lblStatus").Text);
+        }
+
+        [Fact]
+        public void AfterASourceWithNoSheetsTheNextSourcesTablesCanBePicked()
+        {
+            string empty = Path.Combine(dir, "empty.xlsx");
+            using (FileStream fs = File.Create(empty))
+                new XSSFWorkbook().Write(fs);
+            DataSourceConnItem none = ExcelItem("", true);
+            none.Excel = empty;
+            FrmSelect form = Open(none, ExcelItem("Parts", false));
+            WaitForStatus(form, PublicLanguage._DataQueryFailed);
+            ComboBox cboTable = Find<ComboBox>(form, "cboTable");
+            Assert.False(cboTable.Enabled);
+
+            TreeView tree = Find<TreeView>(form, "tvConnectionItem");
+            tree.SelectedNode = tree.Nodes[1];
+            WaitFor(() => Grid(form) != null && Grid(form).Columns.Contains("Name"));
+            Assert.True(cboTable.Enabled);
         }
 
         [Fact]

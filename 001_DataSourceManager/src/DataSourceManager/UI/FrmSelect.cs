@@ -268,8 +268,8 @@ namespace DataSourceManager.UI
         {
             // Status starts as false, so a Connection call that throws still reports a failed
             // connection. The name recorded here is what ConnectResult checks to tell whether the
-            // result is stale.
-            ThreadData ret = new ThreadData(false, lastConnItem.GetName());
+            // result is stale; it is null when the selection was cancelled before this thread ran.
+            ThreadData ret = new ThreadData(false, lastConnItem?.GetName());
             try
             {                
                 //连接
@@ -312,7 +312,7 @@ namespace DataSourceManager.UI
             // Results from an earlier connection are dropped: the name captured when the thread
             // started must match the current item, and nothing is shown once the selection has
             // been cleared.
-            if ((lastConnItem == null) || !ret.Value.Equals(lastConnItem.GetName()))
+            if ((lastConnItem == null) || lastConnItem.GetName() != ret.Value)
                 return;
             if ((ret.Status))
             {              
@@ -363,6 +363,7 @@ namespace DataSourceManager.UI
            
             if (tables != null && tables.Rows.Count > 0)
             {
+                cboTable.Enabled = true;
                 Sheet = this.conn.ConnectionItem.TableName;
                 cboTable.Items.Clear();
                 for (int i = 0; i < tables.Rows.Count; i++)
@@ -412,7 +413,8 @@ namespace DataSourceManager.UI
             }
             else
             {
-                // No tables or sheets were returned, so there is nothing to pick.
+                // No tables or sheets were returned, so there is nothing to pick until a source
+                // with tables is shown.
                 cboTable.Enabled = false;
             }
             // Only a null table counts as failure. An empty table is still bound and reported as
