@@ -131,11 +131,15 @@ namespace LabelBackend.Tests
                 for (int j = 0; j < 2; j++)
                     (sheet.GetRow(i) ?? sheet.CreateRow(i)).CreateCell(j + 1).SetCellValue(cells[i][j]);
             sheet.GetRow(1).CreateCell(0).SetCellValue("note");
+            // A repeated header gets a name of its own, and an empty sheet gives an empty table.
+            sheet.GetRow(0).CreateCell(3).SetCellValue("Code");
+            workbook.CreateSheet("Empty");
             using (FileStream fs = File.Create(offset))
                 workbook.Write(fs);
             DataTable table = Preview.GetSheetDataFrom(offset, "Offset");
-            Assert.Equal(new[] { "Code", "Name" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
-            Assert.Equal(new object[] { "K-1", "Key", "K-2", "Lock" }, table.Rows.Cast<DataRow>().SelectMany(r => r.ItemArray));
+            Assert.Equal(new[] { "Code", "Name", "Column1" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+            Assert.Equal(new object[] { "K-1", "Key", DBNull.Value, "K-2", "Lock", DBNull.Value }, table.Rows.Cast<DataRow>().SelectMany(r => r.ItemArray));
+            Assert.Empty(Preview.GetSheetDataFrom(offset, "Empty").Rows);
         }
 
         [Fact]
@@ -146,22 +150,29 @@ namespace LabelBackend.Tests
             IRow header = workbook.CreateSheet("Parts").CreateRow(0);
             header.CreateCell(0).SetCellValue("Code");
             header.CreateCell(1).SetCellValue("Qty");
+            header.CreateCell(2).SetCellValue("Code");
             IRow row = workbook.GetSheet("Parts").CreateRow(1);
             row.CreateCell(0).SetCellValue("A1");
             row.CreateCell(1).SetCellValue(5);
             row.CreateCell(2).SetCellType(CellType.Blank);
+            row.CreateCell(5).SetCellValue("x");
             workbook.CreateSheet("Stock").CreateRow(0).CreateCell(0).SetCellValue("Qty");
+            workbook.CreateSheet("Empty");
             using (FileStream fs = File.Create(xls))
                 workbook.Write(fs);
 
+            // A row of six cells adds column F.
             DataTable rows = CommonClass.ExcelToDataTable(xls);
-            Assert.Equal(new[] { "A", "B", "C", "D", "E" }, rows.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
-            Assert.Equal(new object[] { "Code", "Qty", DBNull.Value, DBNull.Value, DBNull.Value }, rows.Rows[0].ItemArray);
-            Assert.Equal(new object[] { "A1", "5", "[null]", DBNull.Value, DBNull.Value }, rows.Rows[1].ItemArray);
+            Assert.Equal(new[] { "A", "B", "C", "D", "E", "F" }, rows.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+            Assert.Equal(new object[] { "Code", "Qty", "Code", DBNull.Value, DBNull.Value, DBNull.Value }, rows.Rows[0].ItemArray);
+            Assert.Equal(new object[] { "A1", "5", "[null]", DBNull.Value, DBNull.Value, "x" }, rows.Rows[1].ItemArray);
 
+            // A repeated header gets a name of its own, and an empty sheet an empty table.
             DataSet all = CommonClass.GetDataSet(xls);
-            Assert.Equal(2, all.Tables.Count);
+            Assert.Equal(3, all.Tables.Count);
+            Assert.Equal(new[] { "Code", "Qty", "Column1" }, all.Tables[0].Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             Assert.Equal("5", all.Tables[0].Rows[0]["Qty"]);
+            Assert.Empty(all.Tables[2].Columns);
             DataSet stock = CommonClass.GetDataSet(xls, 1);
             Assert.Equal("Qty", stock.Tables.Cast<DataTable>().Single().Columns[0].ColumnName);
         }

@@ -34,8 +34,8 @@ namespace DataSourceManager.Utilities
                 HSSFWorkbook hssfworkbook = new HSSFWorkbook(fs);
                 ISheet sheet = hssfworkbook.GetSheetAt(0);
 
-                // Exactly five columns named A to E are made, so a row with a sixth cell throws on
-                // dr[5].
+                // Five columns named A to E are made, and a row with more cells adds the next
+                // letters.
                 for (int i = 0; i < 5; i++)
                 {
                     dt.Columns.Add(Convert.ToChar(((int)System.Char.Parse("A") + i)).ToString());
@@ -46,6 +46,10 @@ namespace DataSourceManager.Utilities
                 while (rows.MoveNext())
                 {
                     HSSFRow row = (HSSFRow)rows.Current;//创建一个DataRow 接收每一行数据
+                    for (int i = dt.Columns.Count; i < row.LastCellNum; i++)
+                    {
+                        dt.Columns.Add(Convert.ToChar(((int)System.Char.Parse("A") + i)).ToString());
+                    }
                     DataRow dr = dt.NewRow();
                     for (int i = 0; i < row.LastCellNum; i++)
                     {
@@ -127,8 +131,8 @@ namespace DataSourceManager.Utilities
                     }
                     catch
                     {
-                        // The stream has already been read by the failed XSSF attempt, so this
-                        // fallback reads from a moved position.
+                        // The failed XSSF attempt has moved the stream, but the HSSF reader goes
+                        // back to its start itself.
                         workbook = new HSSFWorkbook(fileStream);
                     }
                 }
@@ -144,20 +148,22 @@ namespace DataSourceManager.Utilities
                 DataTable data = new DataTable();
                 ISheet sheet = workbook.GetSheetAt(s);
                 // The first existing row is the header, and its cell count fixes the columns for
-                // the whole sheet.
+                // the whole sheet. An empty sheet has no header and gives an empty table.
                 IRow cellHead = sheet.GetRow(sheet.FirstRowNum);
                 List<int> cellFlag = new List<int>();
-                for (int j = 0; j < cellHead.LastCellNum; j++)
+                for (int j = 0; cellHead != null && j < cellHead.LastCellNum; j++)
                 {
                     object obj = GetValueTypeForXLS(cellHead.GetCell(j));
                     if (obj == null || obj.ToString() == string.Empty)
                     {
                         // Empty header cells get a placeholder name from their index, e.g. column
                         // 3 becomes "Columns3".
-                        data.Columns.Add(new DataColumn("Columns" + j.ToString()));
+                        obj = "Columns" + j.ToString();
                     }
-                    else
-                        data.Columns.Add(new DataColumn(obj.ToString()));
+                    // A name that an earlier column already has, from an equal header or a
+                    // placeholder, is left to DataTable, which names the column Column1, Column2
+                    // and so on.
+                    data.Columns.Add(data.Columns.Cast<DataColumn>().Any(c => c.ColumnName == obj.ToString()) ? new DataColumn() : new DataColumn(obj.ToString()));
                     cellFlag.Add(j);
                 }
                 var rows = sheet.GetEnumerator();
@@ -244,6 +250,10 @@ namespace DataSourceManager.Utilities
             }
             if (firstTableName == null)
                 return null;
+            // A name with spaces or other special characters comes quoted, e.g. 'My Sheet$', with
+            // any quote inside it doubled.
+            if (firstTableName.StartsWith("'"))
+                firstTableName = firstTableName.Substring(1, firstTableName.Length - 2).Replace("''", "'");
             // The last character is dropped, as the provider lists sheet names ending in "$", e.g.
             // "Sheet1$" becomes "Sheet1".
             return firstTableName.Substring(0, firstTableName.Length - 1);

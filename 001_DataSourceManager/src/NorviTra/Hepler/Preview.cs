@@ -104,10 +104,13 @@ namespace NorviTra.Hepler
                                 {
                                     dataTable = GetData(ConnStr, objValue[5]);
                                 }
+                                // A sheet NPOI does not find by that name is read through the
+                                // provider too, which knows names such as [Sheet1$].
+                                if (dataTable == null)
+                                    dataTable = GetData(ConnStr, objValue[5]);
 
                                 // Only the named column is kept; a missing column makes Field
-                                // throw. If GetSheetDataFrom returned null for an unknown sheet,
-                                // this line throws.
+                                // throw.
                                 NameList = dataTable.AsEnumerable().Select(c => c.Field<Object>(objValue[1])).ToList();
 
                             }
@@ -118,16 +121,18 @@ namespace NorviTra.Hepler
                         }
                         else
                         {
-                            SqlConnection con = new SqlConnection(ConnStr);
-                            con.Open();
-                            SqlCommand cmd = new SqlCommand(objValue[2], con);
-                            SqlDataReader dr = cmd.ExecuteReader();
-                            while (dr.Read())
+                            using (SqlConnection con = new SqlConnection(ConnStr))
                             {
-                                // Only the first column of each result row is kept, as text.
-                                NameList.Add(dr.GetValue(0).ToString());
+                                con.Open();
+                                SqlCommand cmd = new SqlCommand(objValue[2], con);
+                                SqlDataReader dr = cmd.ExecuteReader();
+                                while (dr.Read())
+                                {
+                                    // Only the first column of each result row is kept, as text.
+                                    NameList.Add(dr.GetValue(0).ToString());
+                                }
+                                con.Close();
                             }
-                            con.Close();
                         }
                     }
                     break;
@@ -175,15 +180,20 @@ namespace NorviTra.Hepler
             // A named sheet that does not exist yields null, not an empty table.
             if (sheet == null) return null;
 
+            // An empty sheet gives an empty table.
+            if (sheet.PhysicalNumberOfRows == 0) return table;
+
             IRow headerRow = sheet.GetRow(0);
             // The header row fixes the column count; data cells beyond it are ignored. A sheet
-            // with no row 0 throws here.
+            // whose rows start below row 0 throws here.
             int cellCount = headerRow.LastCellNum;
             for (int j = headerRow.FirstCellNum; j < cellCount; j++)
             {
-                // Header cell text becomes the column name, so two equal headers make Columns.Add
-                // throw.
-                DataColumn column = new DataColumn(headerRow.GetCell(j).ToString());
+                // Header cell text becomes the column name. A blank header, or a name that an
+                // earlier column already has, is left to DataTable, which names the column
+                // Column1, Column2 and so on.
+                string name = Convert.ToString(headerRow.GetCell(j));
+                DataColumn column = table.Columns.Cast<DataColumn>().Any(c => c.ColumnName == name) ? new DataColumn() : new DataColumn(name);
                 table.Columns.Add(column);
             }
 
@@ -214,7 +224,7 @@ namespace NorviTra.Hepler
 
         public static DataTable GetData(string fileName, string sheetname)
         {
-            string connStr = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + fileName + "; Persist Security Info=False;";
+            string connStr = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + fileName + "; Persist Security Info=False;Extended Properties='Excel 12.0;HDR=YES;IMEX=1'";
             DataTable dt = new DataTable();
             using (OleDbConnection conn = new OleDbConnection(connStr))
             {
