@@ -64,10 +64,10 @@ namespace LabelBackend.Tests
         }
 
         [Fact]
-        public void LoadedLanguageTranslatesAFormItsTreeAndAToolbar()
+        public void LoadedLanguageTranslatesAFormItsTreeAToolbarAndAMenu()
         {
             File.WriteAllText("Lang/te-ST.xml",
-                "<Resource language=\"te-ST\"><Toolbar><Main><Item key=\"tsbOpen\" value=\"Open it\" /></Main></Toolbar>" +
+                "<Resource language=\"te-ST\"><Menu><Main><Item key=\"mnuFile\" value=\"File it\" /></Main></Menu><Toolbar><Main><Item key=\"tsbOpen\" value=\"Open it\" /></Main></Toolbar>" +
                 "<Form><FrmMain><Item key=\"FrmMain\" value=\"Main\" /><Item key=\"btnGo\" value=\"Go\" /><Item key=\"Root\" value=\"Everything\" /></FrmMain></Form>" +
                 "<Dialog /></Resource>");
             try
@@ -82,14 +82,18 @@ namespace LabelBackend.Tests
                 form.Controls.Add(tree);
                 ToolStrip toolbar = new ToolStrip { Tag = "Main" };
                 toolbar.Items.Add(new ToolStripButton { Name = "tsbOpen", Text = "open" });
+                MenuStrip menu = new MenuStrip();
+                menu.Items.Add(new ToolStripMenuItem { Name = "mnuFile", Text = "file", Tag = "Main" });
 
                 Localization.RefreshFormLanguage(form);
                 Localization.RefreshToolbarLanguage(toolbar);
+                Localization.RefreshMenuLanguage(menu);
 
                 Assert.Equal("Main", form.Text);
                 Assert.Equal("Go", Find<Button>(form, "btnGo").Text);
                 Assert.Equal("Everything", tree.Nodes[0].Text);
                 Assert.Equal("Open it", toolbar.Items[0].ToolTipText);
+                Assert.Equal("File it", menu.Items[0].Text);
             }
             finally
             {

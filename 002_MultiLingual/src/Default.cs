@@ -45,7 +45,14 @@ namespace MultiLingual
             reader.XmlResolver = null;
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
-            doc.Load(reader);
+            try
+            {
+                doc.Load(reader);
+            }
+            finally
+            {
+                reader.Close();
+            }
             XmlNode root = doc.DocumentElement;
             // The lang value is pasted straight into the XPath, so a quote in it breaks the query.
             // An unknown language yields an empty list, not an error.
@@ -55,8 +62,6 @@ namespace MultiLingual
 
                 Itemlist.Add(node.InnerText);
             }
-            // The reader is only closed on the normal path. If Load throws, the file stays open.
-            reader.Close();
             return Itemlist;
         }
 

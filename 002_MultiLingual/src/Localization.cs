@@ -22,7 +22,7 @@ namespace MultiLingual
 
         /// <summary>
         /// Returns true without reloading when the same language is already active. Lang is set
-        /// before parsing, so a failed load is never retried for that name.
+        /// before parsing and cleared when the load fails, so a failed load is tried again.
         /// </summary>
         public static bool Load(string lang)
         {
@@ -31,8 +31,8 @@ namespace MultiLingual
             bool bFlag = false;          
             string path = string.Format("Lang/{0}.xml", lang);
             Lang = lang;
-            // Menu and Global are never cleared here, so their contents persist across language
-            // changes.
+            // Global is never cleared here, so its contents persist across language changes.
+            menu.Clear();
             toolbar.Clear();
             dialog.Clear();
             formlang.Clear();
@@ -45,6 +45,8 @@ namespace MultiLingual
                 SimpleLog.Log(ex);
                 throw;
             }
+            if (!bFlag)
+                Lang = null;
             return bFlag;
         }
 
@@ -69,8 +71,9 @@ namespace MultiLingual
                 reader.ReadToFollowing("Resource");
                 Lang = reader.GetAttribute("language");
 
-                // The sections are read forward-only in this order. A file that lists Form before
-                // Toolbar makes the later ReadToFollowing calls miss their sections.
+                // The sections are read forward-only in this order, Menu first. A file that lists
+                // Form before Toolbar makes the later ReadToFollowing calls miss their sections.
+                paraseXml(reader, "Menu", menu);
                 paraseXml(reader, "Toolbar", toolbar);
                 paraseXml(reader, "Form", formlang);
                 paraseXml(reader, "Dialog", dialog);
@@ -79,6 +82,10 @@ namespace MultiLingual
             {
                 SimpleLog.Log(ex);
                 return false;
+            }
+            finally
+            {
+                reader.Close();
             }
             return true;
         }
