@@ -182,8 +182,8 @@ namespace PrinterManager.ZPL
             // ConvertGRF on the grayscale copy.
             ZebraUnity.BitmapToHex(img, out hexbytelength, out hexcharlength);
             StringBuilder temp = new StringBuilder();
-            Bitmap newBMP = ZebraUnity.MakeGrayScale(img);
-            temp.Append(ConvertGRF(newBMP, imgname)); 
+            using (Bitmap newBMP = ZebraUnity.MakeGrayScale(img))
+                temp.Append(ConvertGRF(newBMP, imgname)); 
             // This overload recalls the graphic at 3x magnification in both directions, so the
             // printed image is three times the bitmap size in dots.
             temp.Append(string.Format("^FO{0},{1}^XG{2}.GRF,{3},{4}^FS", x1, y1, imgname, 3, 3));
@@ -394,9 +394,9 @@ namespace PrinterManager.ZPL
                         setConvert *= 2;
 
                         long x = bm.GetPixel(j, i).ToArgb();
-                        // ToArgb on a long prints all eight hex digits for opaque colours, and the
-                        // last six are the RGB part compared below.
-                        string z = x.ToString("X");
+                        // At least eight hex digits are printed, so the last six are the RGB part
+                        // compared below even for a transparent pixel.
+                        string z = x.ToString("X8");
 
                         // The comparison is on the hex text, so a pixel counts as dark when its
                         // RGB string sorts below BBBBBB, which mostly depends on the red byte.
