@@ -73,10 +73,10 @@ namespace MultiLingual
 
                 // The sections are read forward-only in this order, Menu first. A file that lists
                 // Form before Toolbar makes the later ReadToFollowing calls miss their sections.
-                paraseXml(reader, "Menu", menu);
-                paraseXml(reader, "Toolbar", toolbar);
-                paraseXml(reader, "Form", formlang);
-                paraseXml(reader, "Dialog", dialog);
+                parseXml(reader, "Menu", menu);
+                parseXml(reader, "Toolbar", toolbar);
+                parseXml(reader, "Form", formlang);
+                parseXml(reader, "Dialog", dialog);
             }
             catch (Exception ex)
             {
@@ -95,7 +95,7 @@ namespace MultiLingual
         /// key="btnOk"/&gt; gives "MainForm.btnOk". A duplicate key throws from Add, and the caller
         /// then returns false.
         /// </summary>
-        private static void paraseXml(XmlReader reader, string item, Dictionary<string, string> obj)
+        private static void parseXml(XmlReader reader, string item, Dictionary<string, string> obj)
         {
             reader.ReadToFollowing(item);
             XmlReader subtree = reader.ReadSubtree();

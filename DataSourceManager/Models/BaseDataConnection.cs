@@ -27,7 +27,7 @@ namespace DataSourceManager.Models
         /// <summary>
         /// 读取Excel工作表
         /// </summary>
-        public virtual DataTable GetDat(string sheetName)
+        public virtual DataTable GetData(string sheetName)
         {
             return null;
         }

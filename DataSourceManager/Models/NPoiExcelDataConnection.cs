@@ -43,7 +43,7 @@ namespace DataSourceManager.Models
             return tables;
         }
 
-        public override DataTable GetDat(string sheetName)
+        public override DataTable GetData(string sheetName)
         {
             return Preview.GetSheetDataFrom(ConnectionItem.Excel, sheetName);
         }

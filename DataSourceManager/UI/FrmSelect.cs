@@ -66,16 +66,16 @@ namespace DataSourceManager.UI
             for (int i = tvConnectionItem.Nodes.Count - 1; i >= 0; i--)
             {
                 TreeNode tn = tvConnectionItem.Nodes[i];
-                DataSourceConnItem Item1 = (DataSourceConnItem)tn.Tag;
+                DataSourceConnItem item = (DataSourceConnItem)tn.Tag;
                 if (tn.IsSelected)
                 {
-                    Item1.IsSelected = true;
+                    item.IsSelected = true;
                 }
                 else
                 {
-                    Item1.IsSelected = false;
+                    item.IsSelected = false;
                 }
-                ConnectionHistory.GetInstance().AddItem(Item1);
+                ConnectionHistory.GetInstance().AddItem(item);
             }
             ConnectionHistory.GetInstance().SaveConnHistory();
         }
@@ -397,7 +397,7 @@ namespace DataSourceManager.UI
                     switch (conn.ConnectionItem.Type)
                     {
                         case "ExcelFile":
-							dtable = conn.GetDat(this.conn.ConnectionItem.TableName);
+							dtable = conn.GetData(this.conn.ConnectionItem.TableName);
                             break;
                         case "SqlServer":
 							dtable = conn.GetData();

@@ -195,14 +195,14 @@ namespace DataSourceManager.XML
         /// <summary>
         /// 根据Excel文件名，获得一个Excel数据源，如果没有找到，则返回null
         /// </summary>
-        /// <param name="_servename"></param>
+        /// <param name="_filename"></param>
         /// <returns></returns>
-        public DataSourceConnItem GetExcelConnByExcFileName(string _servename)
+        public DataSourceConnItem GetExcelConnByExcFileName(string _filename)
         {
             DataSourceConnItem _msconn = null;
             foreach (DataSourceConnItem dsconn in ConnList)
             {
-                if (dsconn.Excel.Equals(_servename))
+                if (dsconn.Excel.Equals(_filename))
                 {
                     _msconn = dsconn;
                     break;

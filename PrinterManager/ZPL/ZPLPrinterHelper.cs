@@ -365,8 +365,8 @@ namespace PrinterManager.ZPL
         private static string ConvertGRF(Bitmap bm, string name)
         {
 
-            int setConvert = 0;
-            long asicCreatCount = 0;
+            int byteValue = 0;
+            long bitCount = 0;
             int totalBytes = 0;
             int BPRow = 0;
 
@@ -391,47 +391,47 @@ namespace PrinterManager.ZPL
                     {
                         // Shifting left before testing a pixel builds each byte most significant
                         // bit first, matching left-to-right pixel order.
-                        setConvert *= 2;
+                        byteValue *= 2;
 
-                        long x = bm.GetPixel(j, i).ToArgb();
+                        long argb = bm.GetPixel(j, i).ToArgb();
                         // At least eight hex digits are printed, so the last six are the RGB part
                         // compared below even for a transparent pixel.
-                        string z = x.ToString("X8");
+                        string argbHex = argb.ToString("X8");
 
                         // The comparison is on the hex text, so a pixel counts as dark when its
                         // RGB string sorts below BBBBBB, which mostly depends on the red byte.
-                        if (z.Substring(z.Length - 6, 6).CompareTo("BBBBBB") < 0)
+                        if (argbHex.Substring(argbHex.Length - 6, 6).CompareTo("BBBBBB") < 0)
                         { 
                             // newMap receives dark pixels but is never read, so it only adds
                             // per-pixel work.
                             newMap.SetPixel(j, i, bm.GetPixel(j, i));
                   
-                            setConvert++;
+                            byteValue++;
                         }
 
-                        asicCreatCount++;
+                        bitCount++;
                         if (j == bm.Size.Width - 1)
                         {
                             // A row ending with a part byte is shifted left to fill its unused low
                             // bits with zeros, so each row starts on a fresh byte.
-                            if (asicCreatCount < 8)
+                            if (bitCount < 8)
                             {
                                 // For example 3 leftover pixels are shifted by 1 << 5, putting
                                 // them in the top three bits.
-                                setConvert *= (1 << (int)(8 - asicCreatCount));
-                                output.Append(setConvert.ToString("X").PadLeft(2, '0'));
-                                setConvert = 0;
-                                asicCreatCount = 0;
+                                byteValue *= (1 << (int)(8 - bitCount));
+                                output.Append(byteValue.ToString("X").PadLeft(2, '0'));
+                                byteValue = 0;
+                                bitCount = 0;
                             }
                         }
 
                         // Full bytes are written as soon as eight pixels are collected, so no byte
                         // spans two rows.
-                        if (asicCreatCount >= 8)
+                        if (bitCount >= 8)
                         {
-                            output.Append(setConvert.ToString("X").PadLeft(2, '0'));
-                            setConvert = 0;
-                            asicCreatCount = 0;
+                            output.Append(byteValue.ToString("X").PadLeft(2, '0'));
+                            byteValue = 0;
+                            bitCount = 0;
                         }
                     }
                 }
