@@ -17,7 +17,7 @@ namespace MultiLingual
         public static string VersionNumber = "V1.01.06";
         public static bool Updates = true;        
         public static bool RFID = false;
-        private static string LanguageDefine = Application.StartupPath.ToString() + "/Lang/LanguageDefine.xml";
+        private static string LanguageDefine = Application.StartupPath + "/Lang/LanguageDefine.xml";
 
 
         private const string DefaultLanguage = "/Language//DefaultLanguage";

@@ -120,7 +120,6 @@ namespace MultiLingual
             {
                 return menu;
             }
-            private set { }
         }
 
         public static Dictionary<string, string> Toolbar
@@ -129,25 +128,21 @@ namespace MultiLingual
             {
                 return toolbar;
             }
-            private set { }
         }
 
         public static Dictionary<string, string> FormLang
         {
             get { return formlang; }
-            private set { }
         }
 
         public static Dictionary<string, string> Dialog
         {
             get { return dialog; }
-            private set { }
         }
 
         public static Dictionary<string, string> Global
         {
             get { return global; }
-            private set { }
         }
 
         public static void RefreshFormLanguage(Form form)

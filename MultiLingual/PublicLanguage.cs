@@ -50,7 +50,6 @@ namespace MultiLingual
                 }
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
-                Assembly _Assembly = Assembly.GetExecutingAssembly();
                 string strPath = AppDomain.CurrentDomain.BaseDirectory +"Languge.xml";
                 doc.Load(strPath);
                 XmlElement root = doc.DocumentElement;
@@ -71,9 +70,8 @@ namespace MultiLingual
                     try
                     {
                         // Each element name prefixed with "_" is matched to a public static field
-                        // of the same name. SetValue ignores its first argument for static fields.
-                        // Entries with no matching field are skipped.
-                        type.GetFields().FirstOrDefault(f => f.Name == item.Key)?.SetValue(item.Value, item.Value);
+                        // of the same name. Entries with no matching field are skipped.
+                        type.GetFields().FirstOrDefault(f => f.Name == item.Key)?.SetValue(null, item.Value);
                     }
                     catch 
                     {}

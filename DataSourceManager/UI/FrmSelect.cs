@@ -24,7 +24,6 @@ namespace DataSourceManager.UI
  
         private Thread threadConnect = null;
         private string Sheet = "";
-        private bool IsTabChange = false;
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.SplitContainer splitContainer1;
@@ -219,7 +218,6 @@ namespace DataSourceManager.UI
             {
                 try
                 {
-                    this.IsTabChange = true;
                     lastConnItem.Condition = this.GetCondition();
                     lastConnItem.OrderBy = this.GetOrder();
                     tvConnectionItem.SelectedNode.Tag = this.lastConnItem;
@@ -314,7 +312,7 @@ namespace DataSourceManager.UI
             // been cleared.
             if ((lastConnItem == null) || lastConnItem.GetName() != ret.Value)
                 return;
-            if ((ret.Status))
+            if (ret.Status)
             {              
                 if (this.GetData())
                 {
@@ -352,7 +350,6 @@ namespace DataSourceManager.UI
         private bool GetData()
         {
             DataTable dtable = null;
-            DataTable schemaTable = new DataTable();
             if (conn.IsConnected() == false)
             {               
                 return false;            

@@ -38,7 +38,7 @@ namespace DataSourceManager.Utilities
                 // letters.
                 for (int i = 0; i < 5; i++)
                 {
-                    dt.Columns.Add(Convert.ToChar(((int)System.Char.Parse("A") + i)).ToString());
+                    dt.Columns.Add(((char)('A' + i)).ToString());
                 }
                 //while循环读取每一行数据　　
                 System.Collections.IEnumerator rows = sheet.GetRowEnumerator();
@@ -48,7 +48,7 @@ namespace DataSourceManager.Utilities
                     HSSFRow row = (HSSFRow)rows.Current;//创建一个DataRow 接收每一行数据
                     for (int i = dt.Columns.Count; i < row.LastCellNum; i++)
                     {
-                        dt.Columns.Add(Convert.ToChar(((int)System.Char.Parse("A") + i)).ToString());
+                        dt.Columns.Add(((char)('A' + i)).ToString());
                     }
                     DataRow dr = dt.NewRow();
                     for (int i = 0; i < row.LastCellNum; i++)

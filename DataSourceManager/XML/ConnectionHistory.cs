@@ -146,7 +146,7 @@ namespace DataSourceManager.XML
             // The history is capped at 20 entries; the oldest is dropped.
             if (ConnList.Count > 20)
             {
-                ConnList.RemoveAt(ConnList.Count() - 1);
+                ConnList.RemoveAt(ConnList.Count - 1);
             }
 
             Dirty = true;

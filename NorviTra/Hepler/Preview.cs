@@ -100,7 +100,6 @@ namespace NorviTra.Hepler
                                     dataTable = GetSheetDataFrom(ConnStr, objValue[5]);
                                 }
                                 catch
-                                    (Exception Ex)
                                 {
                                     dataTable = GetData(ConnStr, objValue[5]);
                                 }

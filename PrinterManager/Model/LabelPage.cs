@@ -244,7 +244,7 @@ namespace PrinterManager.Model
             this.Sum = this.Rows * this.Columns;
             // Px is dots per millimetre at 300 dpi, because 300 dots per 25.4 mm equals 300/25.4,
             // about 11.811.
-            this.Px = (decimal)300 / 25.4m;
+            this.Px = 300m / 25.4m;
             // The area spans both margins plus every label and the gaps between them, with one gap
             // taken off because the last label has none. For the first preset the width is
             // 9.75+9.69+(4.43+0.66)*12-0.66 = 79.86 mm, or 943 dots once cast to int.
@@ -260,8 +260,8 @@ namespace PrinterManager.Model
             this.Shape = "Rectangle";
             this.Columns = this.Rows = 1;
             LowerMargin = UpperMargin = RightMargin = LeftMargin = ColumnSpacing = RowSpacing = 0m;
-            LabelWidth = new decimal(4);
-            LabelHeight = new decimal(3);
+            LabelWidth = 4m;
+            LabelHeight = 3m;
         }
 
         public LabelPage(Size size)
@@ -269,12 +269,12 @@ namespace PrinterManager.Model
             this.Unit = "Mm";
             this.Note = 1m;
             this.Shape = "Rectangle";
-            this.Width = (decimal)size.Width;
-            this.Height = (decimal)size.Height;
+            this.Width = size.Width;
+            this.Height = size.Height;
             // This sets shared static boundaries on XmlDocumentHelper, so building one page
             // changes values seen by every later user.
-            XmlDocumentHelper. boundary_right = Width / 12;
-            XmlDocumentHelper. boundary_lower = Height / 12;
+            XmlDocumentHelper.boundary_right = Width / 12;
+            XmlDocumentHelper.boundary_lower = Height / 12;
         }
 
 

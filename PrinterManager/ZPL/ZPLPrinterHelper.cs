@@ -174,13 +174,7 @@ namespace PrinterManager.ZPL
         {
             int x1 = Tools.MeasuringHelper.xPixel2pDot(px, dpi);
             int y1 = Tools.MeasuringHelper.yPixel2pDot(py, dpi);
-            int hexbytelength=0;
-            int hexcharlength=0;
-            string hexdata="";
 
-            // The results of this call are not read afterwards; the graphic data comes only from
-            // ConvertGRF on the grayscale copy.
-            ZebraUnity.BitmapToHex(img, out hexbytelength, out hexcharlength);
             StringBuilder temp = new StringBuilder();
             using (Bitmap newBMP = ZebraUnity.MakeGrayScale(img))
                 temp.Append(ConvertGRF(newBMP, imgname)); 
@@ -298,9 +292,6 @@ namespace PrinterManager.ZPL
             int x1 = Tools.MeasuringHelper.xPixel2pDot(px, dpi);
             int y1 = Tools.MeasuringHelper.yPixel2pDot(py, dpi);
 
-            int w = Tools.MeasuringHelper.xPixel2pDot(width, dpi);
-            int h = Tools.MeasuringHelper.yPixel2pDot(barheight, dpi);
-
             // Model is fixed at the first field value "1" and ratio is used as magnification;
             // width and barheight do not affect the QR command.
             string _sTemp = @"^FO{0},{1}^BQN,{2},{3}^FD{4}^FS";
@@ -383,56 +374,49 @@ namespace PrinterManager.ZPL
             // bytes or 999 bytes per row widen those fields.
             output.Append(totalBytes.ToString().PadLeft(5, '0') + "," + BPRow.ToString().PadLeft(3, '0') + ",\n");
 
-            using (Bitmap newMap = new Bitmap(bm.Size.Width, bm.Size.Height))
+            for (int i = 0; i < bm.Size.Height; i++)
             {
-                for (int i = 0; i < bm.Size.Height; i++)
+                for (int j = 0; j < bm.Size.Width; j++)
                 {
-                    for (int j = 0; j < bm.Size.Width; j++)
+                    // Shifting left before testing a pixel builds each byte most significant
+                    // bit first, matching left-to-right pixel order.
+                    byteValue *= 2;
+
+                    long argb = bm.GetPixel(j, i).ToArgb();
+                    // At least eight hex digits are printed, so the last six are the RGB part
+                    // compared below even for a transparent pixel.
+                    string argbHex = argb.ToString("X8");
+
+                    // The comparison is on the hex text, so a pixel counts as dark when its
+                    // RGB string sorts below BBBBBB, which mostly depends on the red byte.
+                    if (argbHex.Substring(argbHex.Length - 6, 6).CompareTo("BBBBBB") < 0)
+                    { 
+                        byteValue++;
+                    }
+
+                    bitCount++;
+                    if (j == bm.Size.Width - 1)
                     {
-                        // Shifting left before testing a pixel builds each byte most significant
-                        // bit first, matching left-to-right pixel order.
-                        byteValue *= 2;
-
-                        long argb = bm.GetPixel(j, i).ToArgb();
-                        // At least eight hex digits are printed, so the last six are the RGB part
-                        // compared below even for a transparent pixel.
-                        string argbHex = argb.ToString("X8");
-
-                        // The comparison is on the hex text, so a pixel counts as dark when its
-                        // RGB string sorts below BBBBBB, which mostly depends on the red byte.
-                        if (argbHex.Substring(argbHex.Length - 6, 6).CompareTo("BBBBBB") < 0)
-                        { 
-                            // newMap receives dark pixels but is never read, so it only adds
-                            // per-pixel work.
-                            newMap.SetPixel(j, i, bm.GetPixel(j, i));
-                  
-                            byteValue++;
-                        }
-
-                        bitCount++;
-                        if (j == bm.Size.Width - 1)
+                        // A row ending with a part byte is shifted left to fill its unused low
+                        // bits with zeros, so each row starts on a fresh byte.
+                        if (bitCount < 8)
                         {
-                            // A row ending with a part byte is shifted left to fill its unused low
-                            // bits with zeros, so each row starts on a fresh byte.
-                            if (bitCount < 8)
-                            {
-                                // For example 3 leftover pixels are shifted by 1 << 5, putting
-                                // them in the top three bits.
-                                byteValue *= (1 << (int)(8 - bitCount));
-                                output.Append(byteValue.ToString("X").PadLeft(2, '0'));
-                                byteValue = 0;
-                                bitCount = 0;
-                            }
-                        }
-
-                        // Full bytes are written as soon as eight pixels are collected, so no byte
-                        // spans two rows.
-                        if (bitCount >= 8)
-                        {
+                            // For example 3 leftover pixels are shifted by 1 << 5, putting
+                            // them in the top three bits.
+                            byteValue *= (1 << (int)(8 - bitCount));
                             output.Append(byteValue.ToString("X").PadLeft(2, '0'));
                             byteValue = 0;
                             bitCount = 0;
                         }
+                    }
+
+                    // Full bytes are written as soon as eight pixels are collected, so no byte
+                    // spans two rows.
+                    if (bitCount >= 8)
+                    {
+                        output.Append(byteValue.ToString("X").PadLeft(2, '0'));
+                        byteValue = 0;
+                        bitCount = 0;
                     }
                 }
             }
