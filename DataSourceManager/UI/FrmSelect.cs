@@ -87,10 +87,10 @@ namespace DataSourceManager.UI
         {
             switch (type)
             {
-                case "SqlServer":
+                case ConnectionHistory.SqlServer:
                     lblDataSource.Text = " Server：[" + lastConnItem.Server + "] Database：[" + lastConnItem.DatabaseName + "]";
                     break;
-                case "ExcelFile":
+                case ConnectionHistory.ExcelFile:
                     lblDataSource.Text = " Excel file： \"" + lastConnItem.Excel + "\"";
                     break;
                 default:
@@ -171,7 +171,6 @@ namespace DataSourceManager.UI
         }
         private void BtnReConn_Click(object sender, EventArgs e)
         {
-            //Multi_lingual	
             lblStatus.Text = PublicLanguage._ReconnectDataSource;
             FrmDsconn frm = new FrmDsconn();
             frm.StartPosition = FormStartPosition.CenterParent;
@@ -198,7 +197,6 @@ namespace DataSourceManager.UI
                 // ignored.
                 ConnectionHistory.GetInstance().Clear();
                 this.tvConnectionItem.Nodes.Clear();
-                //Multi_lingual		
                 this.lblStatus.Text = PublicLanguage._CTCDS; //请重新选择数据源
                 this.lblDataSource.Text = "";
                 this.cboTable.Items.Clear();
@@ -239,7 +237,6 @@ namespace DataSourceManager.UI
             item.Condition = "";
             item.OrderBy = "";
             tvConnectionItem.SelectedNode.Tag = item;
-            //Multi_lingual		
             this.lblStatus.Text = PublicLanguage._ReselectTheTable;
             ResetConnectionItem(item,false);
             // Sheet is read only after ResetConnectionItem has started the new connection.
@@ -376,7 +373,6 @@ namespace DataSourceManager.UI
                     Item.Condition = "";
                     Item.OrderBy = "";
                     tvConnectionItem.SelectedNode.Tag = Item;
-                    //Multi_lingual		
                     this.lblStatus.Text = PublicLanguage._ReselectTheTable;
                     ResetConnectionItem(Item, false);
                     Sheet = cboTable.Text;
@@ -393,13 +389,13 @@ namespace DataSourceManager.UI
                     // failure.
                     switch (conn.ConnectionItem.Type)
                     {
-                        case "ExcelFile":
+                        case ConnectionHistory.ExcelFile:
 							dtable = conn.GetData(this.conn.ConnectionItem.TableName);
                             break;
-                        case "SqlServer":
+                        case ConnectionHistory.SqlServer:
 							dtable = conn.GetData();
                             break;
-						case "Access":
+						case ConnectionHistory.Access:
 						    dtable = conn.GetData();
                             break;
                     }

@@ -137,7 +137,7 @@ namespace DataSourceManager.XML
             string result = Type + "_";
             switch (Type)
             {
-                case "SqlServer":
+                case ConnectionHistory.SqlServer:
                     result += Server + "_" + DatabaseName;
                     break;
                 case "ID":
