@@ -279,7 +279,7 @@ namespace NorviTra.Hepler
             do
             {
                 int m = Val % TargetRadix;
-                arrRs.Add(BaseChar[Convert.ToInt32(m)].ToString());
+                arrRs.Add(BaseChar[m].ToString());
                 Val = Convert.ToInt32(Math.Floor((decimal)Val / TargetRadix));
             } while (Val > 0);
             arrRs.Reverse();
